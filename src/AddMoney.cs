@@ -111,7 +111,7 @@ public class AddMoney : MonoBehaviour
 
                     Money -= 100000;
                     Mtxt.text = "$" + Money.ToString();
-                    WC_txt.text = "Worker " + RabsCount.ToString() + "/38";
+                    WC_txt.text = "Worker " + (RabsCount + 1).ToString() + "/38";
 
 
 

@@ -31,7 +31,8 @@ public class StartCS : MonoBehaviour
             End.GetComponent<Animator>().SetInteger("End", 1);
             Timer = 3.5f;
 
-            AllowTimer = true;
+            // This object is hidden and gets no Update, so the shown ending counts down to Quit.
+            End.AddComponent<StartCS>().AllowTimer = true;
         }   
     
 
@@ -47,7 +48,7 @@ public class StartCS : MonoBehaviour
         End.GetComponent<Animator>().SetInteger("End", 2);
         Timer = 3.5f;
 
-        AllowTimer = true;
+        End.AddComponent<StartCS>().AllowTimer = true;
     }
 
     private void Update()

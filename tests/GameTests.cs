@@ -137,7 +137,7 @@ public class GameTests
         var shown = Do("AddRab");
         Assert.Equal((0, 1), (Game.Money, Game.RabsCount));
         Assert.Contains("Worker0 shown", shown);
-        Assert.Contains("WorkerCount text = Worker 0/38", shown);
+        Assert.Contains("WorkerCount text = Worker 1/38", shown);
         Assert.True(Workers[0].IsAlive);
     }
 
